@@ -1,0 +1,148 @@
+namespace Alpha.DJAIFIX
+{
+    using System;
+    using System.Reflection;
+    using System.Data.SqlClient;
+    using System.Data;
+    using System.Windows.Forms;
+    using AutoItX3Lib;
+
+    /// <summary>
+    /// Gives lazy single access to the database helper and the license check; every method reuses
+    /// the one clsSQL created on first use.
+    /// </summary>
+    public class Sistema
+    {
+        private static Alpha.DJAIFIX.Sistema Instancia;
+
+        public static Alpha.DJAIFIX.Sistema getInstancia
+        {
+            get
+            {
+                checked
+                {
+                    // Not locked, so two threads racing on the first call could each build an
+                    // instance; this relies on being called from the UI thread.
+                    if (Instancia == null)
+                    {
+                        Instancia = new Alpha.DJAIFIX.Sistema();
+                    }
+                    return Instancia;
+                }
+            }
+        }
+
+        public clsSQL SQL { get; set; }
+
+        private clsSQL ObtenerConexion()
+        {
+            checked
+            {
+                try
+                {
+                    // The clsSQL constructor opens and closes the connection once, so a bad
+                    // connection string or unreachable server fails here, and SQL stays null for
+                    // the next attempt.
+                    if (SQL == null)
+                    {
+                        SQL = new clsSQL("Password=YOUR_PASSWORD;Persist Security Info=True;User ID=Kit;Initial Catalog=KitSQL;Data Source=.");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    throw;
+                }
+                return SQL;
+            }
+        }
+
+        /// <summary>
+        /// Doubles single quotes so a quote inside a declaration number stays inside the SQL
+        /// literal; null becomes the empty string.
+        /// </summary>
+        private static string EscaparTexto(string Valor)
+        {
+            return (Valor ?? "").Replace("'", "''");
+        }
+
+        public string SeleccionarCantidadItems(string Despacho)
+        {
+            checked
+            {
+                clsSQL SQL = this.ObtenerConexion();
+
+                try
+                {
+                    // Counts distinct nart values among the goods description rows of one
+                    // declaration, so several description lines for the same item count once.
+                    SQL.EjecutarQuery("select count(*) from (select distinct nart from CPL where ccpl like '%-DESC-MERC%' and icpl='" + EscaparTexto(Despacho) + "') as Items");
+                }
+                catch (Exception ex)
+                {
+                    throw;
+                }
+                // The count comes back as text; a declaration with no matching rows gives "0", not
+                // an empty result.
+                return SQL.DataSet.Tables[0].Rows[0][0].ToString();
+            }
+        }
+
+        public void EliminarDespacho(string Despacho)
+        {
+            checked
+            {
+                try
+                {
+                    clsSQL SQL = this.ObtenerConexion();
+                    // The two deletes run separately with no transaction, so if the second fails
+                    // the djai rows are already gone.
+                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-%'");
+                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-%'");
+
+                }
+                catch (Exception ex)
+                {
+                    throw;
+                }
+            }
+        }
+
+        public void EliminarDespachoSoloDescripcion(string Despacho)
+        {
+            checked
+            {
+                try
+                {
+                    clsSQL SQL = this.ObtenerConexion();
+                    // Only entries whose code starts with djai-desc or simi-desc are removed,
+                    // leaving the rest of the declaration in place.
+                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-desc%'");
+                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-desc%'");
+
+                }
+                catch (Exception ex)
+                {
+                    throw;
+                }
+            }
+        }
+
+        public bool ChequearLicencia()
+        {
+            checked
+            {
+                // Fails if the COM component is not registered, since the type is then null and
+                // CreateInstance throws.
+                Type typeFromProgID = Type.GetTypeFromProgID("alphadll2.cls_main");
+                object obj = Activator.CreateInstance(typeFromProgID);
+                // The result is cast straight to bool, so any other return type from the component
+                // throws InvalidCastException.
+                return (bool)typeFromProgID.InvokeMember("csys_validate", BindingFlags.InvokeMethod, null, obj, new object[]
+						{
+							"8",
+							true
+						});
+            }
+        }
+    }
+}
