@@ -387,6 +387,8 @@ namespace Alpha.DJAIFIX
         {
             if (e.KeyCode == Keys.Enter)
             {
+                // The box is multiline, so Enter has already put a line break into the number.
+                this.textBoxDespacho.Text = this.textBoxDespacho.Text.Replace("\r", "").Replace("\n", "");
                 iniciarBorrado(false);
             }else
                 if (e.KeyCode == Keys.Escape)

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Windows.Forms;
 using Alpha.DJAIFIX;
 using AutoItX3Lib;
@@ -73,6 +75,23 @@ namespace Alpha.DJAIFIX.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Presses Enter in the dispatch box through the X display, as a person would.</summary>
+        public static void Enter(frmPrincipal principal)
+        {
+            TextBox caja = Campo<TextBox>(principal, "textBoxDespacho");
+            bool soltada = false;
+            caja.KeyUp += delegate { soltada = true; };
+            principal.Activate();
+            caja.Focus();
+            Application.DoEvents();
+            Process.Start("xdotool", "key Return").WaitForExit();
+            for (int i = 0; i < 100 && !soltada; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
         /// <summary>
         /// Runs accion, which may open modal windows; each one is answered as it opens: a message
         /// box is closed and the confirmation gets a click on its button named boton. Gives the
@@ -82,7 +101,7 @@ namespace Alpha.DJAIFIX.Tests
         {
             List<string> vistos = new List<string>();
             HashSet<Form> atendidos = new HashSet<Form>();
-            Timer reloj = new Timer();
+            System.Windows.Forms.Timer reloj = new System.Windows.Forms.Timer();
             reloj.Interval = 100;
             reloj.Tick += delegate
             {

@@ -17,7 +17,11 @@ namespace Alpha.DJAIFIX.Tests
             {
                 Ayuda.ClickEnBandeja(principal);
                 Ayuda.Campo<TextBox>(principal, "textBoxDespacho").Text = despacho;
-                Assert.Equal(dialogos, Ayuda.Dialogos(() => Ayuda.Campo<Button>(principal, boton).PerformClick(), respuesta));
+                Assert.Equal(dialogos, Ayuda.Dialogos(() =>
+                {
+                    if (boton == "Enter") Ayuda.Enter(principal);
+                    else Ayuda.Campo<Button>(principal, boton).PerformClick();
+                }, respuesta));
                 return Ayuda.Codigos(despacho);
             }
         }
@@ -38,11 +42,11 @@ namespace Alpha.DJAIFIX.Tests
         }
 
         [Fact]
-        public void Optimizar_cancelado_noBorraNada()
+        public void EnterEnLaCaja_cancelado_noBorraNada()
         {
             Ayuda.Cargar("14073IC04000013@");
             string antes = Ayuda.Codigos("14073IC04000013@");
-            Assert.Equal(antes, Optimizar("btnFix", "14073IC04000013@", "btnCancelar", "frmConfirmacion"));
+            Assert.Equal(antes, Optimizar("Enter", "14073IC04000013@", "btnCancelar", "frmConfirmacion"));
         }
 
         [Fact]
