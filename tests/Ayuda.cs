@@ -33,11 +33,17 @@ namespace Alpha.DJAIFIX.Tests
                 + "('" + despacho + "', 'DJAI-VALOR', 1), ('" + despacho + "', 'SIMI-VALOR', 2), ('" + despacho + "', 'LIQ-TASA', 1), ('OTRO" + despacho + "', 'DJAI-DESC-MERC-1', 1)");
         }
 
-        /// <summary>The codes left for a dispatch, in order, joined by commas.</summary>
-        public static string Codigos(string despacho)
+        /// <summary>The codes left for a dispatch in a catalog, in order, joined by commas.</summary>
+        public static string Codigos(string despacho, string cadena = Cadena)
         {
-            clsSQL sql = new clsSQL(Cadena);
+            clsSQL sql = new clsSQL(cadena);
             sql.EjecutarQuery("select ccpl from CPL where icpl = '" + despacho + "' order by ccpl");
+            return PrimeraColumna(sql);
+        }
+
+        /// <summary>The first column of the last call's first table, joined by commas.</summary>
+        public static string PrimeraColumna(clsSQL sql)
+        {
             return string.Join(",", sql.DataSet.Tables[0].Rows.Cast<System.Data.DataRow>().Select(f => f[0]));
         }
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace Alpha.DJAIFIX.Tests
@@ -44,9 +43,7 @@ namespace Alpha.DJAIFIX.Tests
             clsSQL sql = new clsSQL(Ayuda.Cadena);
             sql.HacerBackup("KitSQL", backup);
             sql.RestaurarBackup("KitSQL", "KitCopia", backup, Path.GetTempPath());
-            clsSQL copia = new clsSQL(Ayuda.Cadena.Replace("KitSQL", "KitCopia"));
-            copia.EjecutarQuery("select ccpl from CPL where icpl = '14073IC04000003@' order by ccpl");
-            Assert.Equal(Ayuda.Codigos("14073IC04000003@"), string.Join(",", copia.DataSet.Tables[0].Rows.Cast<DataRow>().Select(f => f[0])));
+            Assert.Equal(Ayuda.Codigos("14073IC04000003@"), Ayuda.Codigos("14073IC04000003@", Ayuda.Cadena.Replace("KitSQL", "KitCopia")));
         }
 
         const string Procedimiento = "CREATE PROCEDURE CodigosDeItem @icpl nvarchar(16), @nart int AS select ccpl from CPL where icpl = @icpl and (@nart is null or nart = @nart) order by ccpl";
@@ -64,13 +61,13 @@ namespace Alpha.DJAIFIX.Tests
             sql.ModificarParametro("@nart", 2, SqlDbType.Int, ParameterDirection.Input);
             sql.EliminarParametro("@sobrante");
             sql.LlamarStoredProcedure("CodigosDeItem");
-            Assert.Equal(new object[] { "SIMI-DESC-MERC-1", "SIMI-VALOR" }, sql.DataSet.Tables[0].Rows.Cast<DataRow>().Select(f => f[0]));
+            Assert.Equal("SIMI-DESC-MERC-1,SIMI-VALOR", Ayuda.PrimeraColumna(sql));
 
             // The list overload sends each value by name, and an empty one as NULL.
             List<clsParametro> valores = new List<clsParametro> { new clsParametro { Valor = "14073IC04000004@" }, new clsParametro { Valor = "" } };
             List<clsParametro> tipos = new List<clsParametro> { new clsParametro { Valor = "IN" }, new clsParametro { Valor = "IN" } };
             sql.LlamarStoredProcedure("CodigosDeItem", new List<string> { "@icpl", "@nart" }, valores, tipos);
-            Assert.Equal(Ayuda.Codigos("14073IC04000004@"), string.Join(",", sql.DataSet.Tables[0].Rows.Cast<DataRow>().Select(f => f[0])));
+            Assert.Equal(Ayuda.Codigos("14073IC04000004@"), Ayuda.PrimeraColumna(sql));
             Assert.Equal(6, sql.DataSet.Tables[0].Rows.Count);
         }
     }

@@ -97,8 +97,9 @@ namespace Alpha.DJAIFIX.Tests
                 // and the modifier in the low word, sent to the hook's window.
                 NativeWindow ventana = Ayuda.Campo<NativeWindow>(Ayuda.Campo<KeyboardHook>(principal, "hook"), "_window");
                 Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
-                MethodInfo enviar = xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), typeof(Form).Assembly.GetType("System.Windows.Forms.Msg"), typeof(IntPtr), typeof(IntPtr) }, null);
-                enviar.Invoke(null, new object[] { ventana.Handle, Enum.ToObject(typeof(Form).Assembly.GetType("System.Windows.Forms.Msg"), 0x0312), (IntPtr)1, (IntPtr)(((int)Keys.F8 << 16) | 2) });
+                Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+                MethodInfo enviar = xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+                enviar.Invoke(null, new object[] { ventana.Handle, Enum.ToObject(msg, 0x0312), (IntPtr)1, (IntPtr)(((int)Keys.F8 << 16) | 2) });
                 Application.DoEvents();
                 Assert.True(principal.Visible);
                 Assert.Equal("14073IC04123456@", Ayuda.Campo<TextBox>(principal, "textBoxDespacho").Text);

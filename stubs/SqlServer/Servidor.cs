@@ -115,7 +115,7 @@ static class Servidor
         if (nuevo)
         {
             using SqliteCommand cmd = con.CreateCommand();
-            cmd.CommandText = File.ReadAllText(Esquema);
+            cmd.CommandText = File.ReadAllText(Esquema) + ";\nCREATE TABLE __procedimientos (nombre TEXT PRIMARY KEY, parametros TEXT, cuerpo TEXT)";
             cmd.ExecuteNonQuery();
         }
         return con;
@@ -125,7 +125,7 @@ static class Servidor
     static void Lote(string catalogo, byte[] d, Respuesta r)
     {
         int p = BitConverter.ToInt32(d, 0);
-        Ejecutar(catalogo, Encoding.Unicode.GetString(d, p, d.Length - p), null, r, 0xFD);
+        Ejecutar(catalogo, Encoding.Unicode.GetString(d, p, d.Length - p), null, r);
     }
 
     static void Rpc(string catalogo, byte[] d, Respuesta r)
@@ -152,7 +152,7 @@ static class Servidor
             r.Done(0xFE, 0x02, 0);
             return;
         }
-        Ejecutar(catalogo, null, parametros, r, 0xFE, procedimiento);
+        Ejecutar(catalogo, null, parametros, r, procedimiento);
     }
 
     // A parameter's TYPE_INFO and value: integers, bit, float and the character types.
@@ -204,9 +204,11 @@ static class Servidor
         return texto.Replace("''", "'");
     }
 
-    // Runs a batch, or the body of a stored procedure, and answers with its results or its error.
-    static void Ejecutar(string catalogo, string sql, Dictionary<string, object> parametros, Respuesta r, byte fin, string procedimiento = null)
+    // Runs a batch, or the body of a stored procedure, and answers with its results or its error;
+    // a procedure's answer ends in DONEPROC, a batch's in DONE.
+    static void Ejecutar(string catalogo, string sql, Dictionary<string, object> parametros, Respuesta r, string procedimiento = null)
     {
+        byte fin = procedimiento != null ? (byte)0xFE : (byte)0xFD;
         try
         {
             Match m;
@@ -227,8 +229,6 @@ static class Servidor
             }
             using SqliteConnection con = Abrir(catalogo, true);
             using SqliteCommand cmd = con.CreateCommand();
-            cmd.CommandText = "CREATE TABLE IF NOT EXISTS __procedimientos (nombre TEXT PRIMARY KEY, parametros TEXT, cuerpo TEXT)";
-            cmd.ExecuteNonQuery();
             if (sql != null && (m = Procedimiento.Match(sql)).Success)
             {
                 cmd.CommandText = "INSERT INTO __procedimientos VALUES (@nombre, @parametros, @cuerpo)";
