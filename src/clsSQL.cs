@@ -141,8 +141,7 @@ namespace Alpha.DJAIFIX {
         }
 
         /// <summary>
-        /// On failure the connection is left open, because CerrarConexion is skipped when Fill
-        /// throws.
+        /// On failure the connection is closed before the error is passed on.
         /// </summary>
         public void EjecutarQuery(string Query) {
             try {
@@ -156,6 +155,7 @@ namespace Alpha.DJAIFIX {
                 CerrarConexion();
             }
             catch (Exception ex) {
+                CerrarConexion();
                 throw;
             }
         }
@@ -198,44 +198,55 @@ namespace Alpha.DJAIFIX {
         }
 
         public void LlamarStoredProcedure(string NombreStoredProcedure) {
-            AbrirConexion();
-            Command = new SqlCommand(NombreStoredProcedure, Connection);
-            Command.CommandType = CommandType.StoredProcedure;
-            foreach (clsParametro _Parametro in Parametros) {
-                // AddWithValue infers the SQL type from the value, so the stored Tipo is never
-                // applied to the command.
-                Command.Parameters.AddWithValue(_Parametro.Nombre, _Parametro.Valor);
-                Command.Parameters[_Parametro.Nombre].Direction = _Parametro.Direccion;
+            try {
+                AbrirConexion();
+                Command = new SqlCommand(NombreStoredProcedure, Connection);
+                Command.CommandType = CommandType.StoredProcedure;
+                foreach (clsParametro _Parametro in Parametros) {
+                    // Each parameter gets its stored Tipo, and a null value is sent as NULL.
+                    Command.Parameters.Add(_Parametro.Nombre, _Parametro.Tipo).Value = _Parametro.Valor ?? DBNull.Value;
+                    Command.Parameters[_Parametro.Nombre].Direction = _Parametro.Direccion;
+                }
+                DataAdapter = new SqlDataAdapter(Command);
+                DataSet = new DataSet();
+                DataAdapter.Fill(DataSet);
+                SacarNulosDataSet(DataSet);
+                CerrarConexion();
             }
-            DataAdapter = new SqlDataAdapter(Command);
-            DataSet = new DataSet();
-            DataAdapter.Fill(DataSet);
-            SacarNulosDataSet(DataSet);
-            CerrarConexion();
+            catch (Exception ex) {
+                CerrarConexion();
+                throw;
+            }
         }
 
         public void LlamarStoredProcedure(string NombreStoredProcedure, List<string> NombresParametros, List<clsParametro> ValoresParametros, List<clsParametro> TiposParametros) {
-            AbrirConexion();
-            Command = new SqlCommand(NombreStoredProcedure, Connection);
-            Command.CommandType = CommandType.StoredProcedure;
-            int i = 0;
-            for (i = 0; i < NombresParametros.Count; i++) {
-                // An empty value is sent as null and every parameter is typed NVarChar; the three
-                // lists are read by the same index and must be at least as long as the names list.
-                Command.Parameters.Add(NombresParametros[i], SqlDbType.NVarChar).Value = string.IsNullOrEmpty(ValoresParametros[i].ToString()) ? (object)null : ValoresParametros[i].ToString();
-                // Only the texts "IN" and "OUT" are recognized; anything else is treated as input.
-                if (TiposParametros[i].ToString() == "IN")
-                    Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Input;
-                else if (TiposParametros[i].ToString() == "OUT")
-                    Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Output;
-                else
-                    Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Input;
+            try {
+                AbrirConexion();
+                Command = new SqlCommand(NombreStoredProcedure, Connection);
+                Command.CommandType = CommandType.StoredProcedure;
+                int i = 0;
+                for (i = 0; i < NombresParametros.Count; i++) {
+                    // An empty value is sent as NULL and every parameter is typed NVarChar; the three
+                    // lists are read by the same index and must be at least as long as the names list.
+                    Command.Parameters.Add(NombresParametros[i], SqlDbType.NVarChar).Value = string.IsNullOrEmpty(ValoresParametros[i].ToString()) ? (object)DBNull.Value : ValoresParametros[i].ToString();
+                    // Only the texts "IN" and "OUT" are recognized; anything else is treated as input.
+                    if (TiposParametros[i].ToString() == "IN")
+                        Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Input;
+                    else if (TiposParametros[i].ToString() == "OUT")
+                        Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Output;
+                    else
+                        Command.Parameters[NombresParametros[i]].Direction = ParameterDirection.Input;
+                }
+                DataAdapter = new SqlDataAdapter(Command);
+                DataSet = new DataSet();
+                DataAdapter.Fill(DataSet);
+                SacarNulosDataSet(DataSet);
+                CerrarConexion();
             }
-            DataAdapter = new SqlDataAdapter(Command);
-            DataSet = new DataSet();
-            DataAdapter.Fill(DataSet);
-            SacarNulosDataSet(DataSet);
-            CerrarConexion();
+            catch (Exception ex) {
+                CerrarConexion();
+                throw;
+            }
         }
 
         #endregion

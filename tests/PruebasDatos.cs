@@ -29,10 +29,16 @@ namespace Alpha.DJAIFIX.Tests
         }
 
         [Fact]
-        public void ConsultaErronea_lanzaSqlException()
+        public void ConsultaErronea_lanzaSqlExceptionYCierraLaConexion()
         {
-            SqlException error = Assert.Throws<SqlException>(() => new clsSQL(Ayuda.Cadena).EjecutarQuery("select * from NoExiste"));
+            clsSQL sql = new clsSQL(Ayuda.Cadena);
+            SqlException error = Assert.Throws<SqlException>(() => sql.EjecutarQuery("select * from NoExiste"));
             Assert.Contains("NoExiste", error.Message);
+            // Each failure must leave the shared connection closed, so the next call can open it.
+            sql.InicializarParametros();
+            Assert.Throws<SqlException>(() => sql.LlamarStoredProcedure("NoExiste"));
+            Assert.Throws<SqlException>(() => sql.LlamarStoredProcedure("NoExiste", new List<string>(), null, null));
+            sql.EjecutarQuery("select count(*) from CPL");
         }
 
         [Fact]
@@ -62,6 +68,10 @@ namespace Alpha.DJAIFIX.Tests
             sql.EliminarParametro("@sobrante");
             sql.LlamarStoredProcedure("CodigosDeItem");
             Assert.Equal("SIMI-DESC-MERC-1,SIMI-VALOR", Ayuda.PrimeraColumna(sql));
+            // A null value is sent as NULL, not left out as a missing parameter.
+            sql.ModificarParametro("@nart", null, SqlDbType.Int, ParameterDirection.Input);
+            sql.LlamarStoredProcedure("CodigosDeItem");
+            Assert.Equal(6, sql.DataSet.Tables[0].Rows.Count);
 
             // The list overload sends each value by name, and an empty one as NULL.
             List<clsParametro> valores = new List<clsParametro> { new clsParametro { Valor = "14073IC04000004@" }, new clsParametro { Valor = "" } };

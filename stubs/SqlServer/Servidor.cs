@@ -142,8 +142,11 @@ static class Servidor
             while (p < d.Length)
             {
                 string nombre = Encoding.Unicode.GetString(d, p + 1, d[p] * 2);
-                p += 1 + d[p] * 2 + 1;
-                parametros[nombre] = Valor(d, ref p);
+                p += 1 + d[p] * 2;
+                // Status bit 0x02 asks for the procedure's default: the parameter counts as not supplied.
+                bool porDefecto = (d[p++] & 0x02) != 0;
+                object valor = Valor(d, ref p);
+                if (!porDefecto) parametros[nombre] = valor;
             }
         }
         catch (Exception ex)
@@ -257,6 +260,9 @@ static class Servidor
                         throw new InvalidOperationException("Procedure or function '" + procedimiento + "' has too many arguments specified.");
                     cmd.Parameters.AddWithValue(parametro.Key, parametro.Value ?? DBNull.Value);
                 }
+                foreach (Match declarado in Regex.Matches(declarados, @"(@\w+)\s+\w+(\s*\([^)]*\))?\s*(=)?"))
+                    if (!declarado.Groups[3].Success && !parametros.ContainsKey(declarado.Groups[1].Value))
+                        throw new InvalidOperationException("Procedure or function '" + procedimiento + "' expects parameter '" + declarado.Groups[1].Value + "', which was not supplied.");
             }
             int afectadas = -1;
             if (sql.Trim().Length > 0)
