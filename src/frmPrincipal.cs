@@ -89,6 +89,7 @@ namespace Alpha.DJAIFIX
                         confirmacion._TipoBorrado = tipo;                        
                         // Modal, so this form stays blocked until the confirmation closes.
                         confirmacion.ShowDialog();                        
+                        confirmacion.Dispose();
                     }
                     else
                     {
