@@ -13,22 +13,19 @@ namespace Alpha.DJAIFIX
     /// </summary>
     public class Sistema
     {
-        private static Alpha.DJAIFIX.Sistema Instancia;
+        private static Sistema Instancia;
 
-        public static Alpha.DJAIFIX.Sistema getInstancia
+        public static Sistema getInstancia
         {
             get
             {
-                checked
+                // Not locked, so two threads racing on the first call could each build an
+                // instance; this relies on being called from the UI thread.
+                if (Instancia == null)
                 {
-                    // Not locked, so two threads racing on the first call could each build an
-                    // instance; this relies on being called from the UI thread.
-                    if (Instancia == null)
-                    {
-                        Instancia = new Alpha.DJAIFIX.Sistema();
-                    }
-                    return Instancia;
+                    Instancia = new Sistema();
                 }
+                return Instancia;
             }
         }
 
@@ -36,24 +33,14 @@ namespace Alpha.DJAIFIX
 
         private clsSQL ObtenerConexion()
         {
-            checked
+            // The clsSQL constructor opens and closes the connection once, so a bad
+            // connection string or unreachable server fails here, and SQL stays null for
+            // the next attempt.
+            if (SQL == null)
             {
-                try
-                {
-                    // The clsSQL constructor opens and closes the connection once, so a bad
-                    // connection string or unreachable server fails here, and SQL stays null for
-                    // the next attempt.
-                    if (SQL == null)
-                    {
-                        SQL = new clsSQL("Password=YOUR_PASSWORD;Persist Security Info=True;User ID=Kit;Initial Catalog=KitSQL;Data Source=.");
-                    }
-                }
-                catch (Exception ex)
-                {
-                    throw;
-                }
-                return SQL;
+                SQL = new clsSQL("Password=YOUR_PASSWORD;Persist Security Info=True;User ID=Kit;Initial Catalog=KitSQL;Data Source=.");
             }
+            return SQL;
         }
 
         /// <summary>
@@ -67,64 +54,32 @@ namespace Alpha.DJAIFIX
 
         public string SeleccionarCantidadItems(string Despacho)
         {
-            checked
-            {
-                clsSQL SQL = this.ObtenerConexion();
+            clsSQL SQL = this.ObtenerConexion();
 
-                try
-                {
-                    // Counts distinct nart values among the goods description rows of one
-                    // declaration, so several description lines for the same item count once.
-                    SQL.EjecutarQuery("select count(*) from (select distinct nart from CPL where ccpl like '%-DESC-MERC%' and icpl='" + EscaparTexto(Despacho) + "') as Items");
-                }
-                catch (Exception ex)
-                {
-                    throw;
-                }
-                // The count comes back as text; a declaration with no matching rows gives "0", not
-                // an empty result.
-                return SQL.DataSet.Tables[0].Rows[0][0].ToString();
-            }
+            // Counts distinct nart values among the goods description rows of one
+            // declaration, so several description lines for the same item count once.
+            SQL.EjecutarQuery("select count(*) from (select distinct nart from CPL where ccpl like '%-DESC-MERC%' and icpl='" + EscaparTexto(Despacho) + "') as Items");
+            // The count comes back as text; a declaration with no matching rows gives "0", not
+            // an empty result.
+            return SQL.DataSet.Tables[0].Rows[0][0].ToString();
         }
 
         public void EliminarDespacho(string Despacho)
         {
-            checked
-            {
-                try
-                {
-                    clsSQL SQL = this.ObtenerConexion();
-                    // The two deletes run separately with no transaction, so if the second fails
-                    // the djai rows are already gone.
-                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-%'");
-                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-%'");
-
-                }
-                catch (Exception ex)
-                {
-                    throw;
-                }
-            }
+            clsSQL SQL = this.ObtenerConexion();
+            // The two deletes run separately with no transaction, so if the second fails
+            // the djai rows are already gone.
+            SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-%'");
+            SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-%'");
         }
 
         public void EliminarDespachoSoloDescripcion(string Despacho)
         {
-            checked
-            {
-                try
-                {
-                    clsSQL SQL = this.ObtenerConexion();
-                    // Only entries whose code starts with djai-desc or simi-desc are removed,
-                    // leaving the rest of the declaration in place.
-                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-desc%'");
-                    SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-desc%'");
-
-                }
-                catch (Exception ex)
-                {
-                    throw;
-                }
-            }
+            clsSQL SQL = this.ObtenerConexion();
+            // Only entries whose code starts with djai-desc or simi-desc are removed,
+            // leaving the rest of the declaration in place.
+            SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'djai-desc%'");
+            SQL.EjecutarQuery("delete from cpl where icpl='" + EscaparTexto(Despacho) + "' and ccpl like 'simi-desc%'");
         }
 
         public bool ChequearLicencia()
