@@ -90,14 +90,8 @@ namespace Alpha.DJAIFIX {
             Connection = new SqlConnection();
             ConnectionString = "Data Source=" + DataSource + ";Initial Catalog=" + NombreBase + ";Integrated Security=True";
             Connection.ConnectionString = ConnectionString;
-            Connection = Connection;
-            try {
-                AbrirConexion();
-                CerrarConexion();
-            }
-            catch (Exception exc) {
-                throw;
-            }
+            AbrirConexion();
+            CerrarConexion();
         }
 
         public clsSQL(string DataSource, string NombreBase, string Usuario, string Contraseña) {
@@ -106,28 +100,16 @@ namespace Alpha.DJAIFIX {
             // connection string.
             ConnectionString = "Data Source=" + DataSource + ";Initial Catalog=" + NombreBase + ";User ID = " + Usuario + ";Password=" + Contraseña + ";";
             Connection.ConnectionString = ConnectionString;
-            Connection = Connection;
-            try {
-                AbrirConexion();
-                CerrarConexion();
-            }
-            catch (Exception exc) {
-                throw;
-            }
+            AbrirConexion();
+            CerrarConexion();
         }
 
         public clsSQL(string ConnectionString) {
             Connection = new SqlConnection();
             this.ConnectionString = ConnectionString;
             Connection.ConnectionString = this.ConnectionString;
-            Connection = Connection;
-            try {
-                AbrirConexion();
-                CerrarConexion();
-            }
-            catch (Exception exc) {
-                throw;
-            }
+            AbrirConexion();
+            CerrarConexion();
         }
 
         #endregion
@@ -154,7 +136,7 @@ namespace Alpha.DJAIFIX {
                 SacarNulosDataSet(DataSet);
                 CerrarConexion();
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 CerrarConexion();
                 throw;
             }
@@ -213,7 +195,7 @@ namespace Alpha.DJAIFIX {
                 SacarNulosDataSet(DataSet);
                 CerrarConexion();
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 CerrarConexion();
                 throw;
             }
@@ -224,8 +206,7 @@ namespace Alpha.DJAIFIX {
                 AbrirConexion();
                 Command = new SqlCommand(NombreStoredProcedure, Connection);
                 Command.CommandType = CommandType.StoredProcedure;
-                int i = 0;
-                for (i = 0; i < NombresParametros.Count; i++) {
+                for (int i = 0; i < NombresParametros.Count; i++) {
                     // An empty value is sent as NULL and every parameter is typed NVarChar; the three
                     // lists are read by the same index and must be at least as long as the names list.
                     Command.Parameters.Add(NombresParametros[i], SqlDbType.NVarChar).Value = string.IsNullOrEmpty(ValoresParametros[i].ToString()) ? (object)DBNull.Value : ValoresParametros[i].ToString();
@@ -243,7 +224,7 @@ namespace Alpha.DJAIFIX {
                 SacarNulosDataSet(DataSet);
                 CerrarConexion();
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 CerrarConexion();
                 throw;
             }
